@@ -47,7 +47,7 @@ public static class Scenes
         Add("S01_BaoJianSun", BaoJianSun);
         Add("DragPosition", () =>
         {
-            GameObject cube = Make("Cube");
+            GameObject cube = Make("Cube", null, true, 4);
             cube.AddComponent<MeshRenderer>().sharedMaterial = new Material { color = new Color(1f, 0.5f, 0f, 1f) };
             cube.AddComponent<BoxCollider>();
             cube.AddComponent<DragPosition>();
@@ -55,13 +55,13 @@ public static class Scenes
     }
 
     /// <summary>
-    /// Every scene has a camera at z = -10 looking at the parts.
+    /// Every scene has a camera at z = -10 looking at the parts; the mouse over it is over (0, 0).
     /// </summary>
     private static void Add(string name, Action build)
     {
         Engine.scenesInBuild[name] = () =>
         {
-            Make("Main Camera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
+            Make("MainCamera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
             build();
             loaded = true;
         };

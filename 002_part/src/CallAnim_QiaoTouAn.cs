@@ -393,12 +393,12 @@ public class CallAnim_QiaoTouAn : MonoBehaviour
     }
 
     /// <summary>
-    /// Dims every child from index 1 onward, then makes the clicked part fully opaque. Only a part
-    /// under the display root shows its label.
+    /// Dims every child, part 0 of the first group too, then makes the clicked part fully opaque.
+    /// Only a part under the display root shows its label.
     /// </summary>
     private void IsPartsShow(GameObject obj)
     {
-        for(int i = 1; i < qiaoTouAn_Modle_Show.transform.childCount; i++)
+        for(int i = 0; i < qiaoTouAn_Modle_Show.transform.childCount; i++)
         {
             for (int j = 0; j < qiaoTouAn_Modle_Show.transform.GetChild(i).GetComponent<MeshRenderer>().materials.Length; j++)
             { 
@@ -409,7 +409,7 @@ public class CallAnim_QiaoTouAn : MonoBehaviour
         {
             obj.GetComponent<MeshRenderer>().materials[i].color = new Color(0.58f, 0.58f, 0.58f, 1);
         }
-        for(int i = 1; i < qiaoTouAn_Modle_Show.transform.childCount; i++)
+        for(int i = 0; i < qiaoTouAn_Modle_Show.transform.childCount; i++)
         {
             qiaoTouAn_Modle_Show.transform.GetChild(i).gameObject.transform.GetChild(0).gameObject.SetActive(false);
         }
