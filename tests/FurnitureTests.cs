@@ -27,15 +27,12 @@ public class FurnitureTests
         ["07_JiaZiChuang"] = new Furniture("jiaZiChuang_Modle", "DXJJ_JiaZiChuang001_Show", "0-3 4-19 20-20", "Chai_1 Chai_2 Chai_3", "Zhuang_1 Zhuang_2 Zhuang_3", 3, 6, "AutoChai", 12, ""),
     };
 
+    public static IEnumerable<object[]> FurnitureScenes => table.Keys.Select(scene => new object[] { scene });
+
     static string Part(int index) => "Part" + index.ToString("00");
 
     [Theory]
-    [InlineData("01_QuanYi")]
-    [InlineData("02_GuanMaoYi")]
-    [InlineData("03_QiaoTouAn")]
-    [InlineData("05_YuanJiaoGui")]
-    [InlineData("06_DingXiangGui")]
-    [InlineData("07_JiaZiChuang")]
+    [MemberData(nameof(FurnitureScenes))]
     public void AutomaticTakeApartShowsLabelsAndPutTogetherHidesThem(string scene)
     {
         Furniture f = table[scene];
@@ -61,12 +58,7 @@ public class FurnitureTests
     }
 
     [Theory]
-    [InlineData("01_QuanYi")]
-    [InlineData("02_GuanMaoYi")]
-    [InlineData("03_QiaoTouAn")]
-    [InlineData("05_YuanJiaoGui")]
-    [InlineData("06_DingXiangGui")]
-    [InlineData("07_JiaZiChuang")]
+    [MemberData(nameof(FurnitureScenes))]
     public void GuidedStepsFlashTheNextGroupInOrder(string scene)
     {
         Furniture f = table[scene];
@@ -110,12 +102,7 @@ public class FurnitureTests
     }
 
     [Theory]
-    [InlineData("01_QuanYi")]
-    [InlineData("02_GuanMaoYi")]
-    [InlineData("03_QiaoTouAn")]
-    [InlineData("05_YuanJiaoGui")]
-    [InlineData("06_DingXiangGui")]
-    [InlineData("07_JiaZiChuang")]
+    [MemberData(nameof(FurnitureScenes))]
     public void PartsViewMakesTheClickedPartAloneOpaqueWithItsLabel(string scene)
     {
         Furniture f = table[scene];
