@@ -28,7 +28,6 @@ namespace UnityEngine
         public static void RunFrame(float deltaTime)
         {
             frameCount++;
-            Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             Input.NextFrame();
             SendMouseEvents();
@@ -330,7 +329,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get; internal set; }
-        public static float deltaTime { get; internal set; }
     }
 
     public static class Debug
