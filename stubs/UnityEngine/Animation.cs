@@ -14,8 +14,8 @@ namespace UnityEngine
     public class AnimationState
     {
         public string name;
-        public float length;
-        public float time;
+        internal float length;
+        internal float time;
         internal bool playing;
 
         public float normalizedTime => time / length;
