@@ -1,6 +1,6 @@
 // Builds each scene's objects in code, as Unity's loader would build them from the scene file, and
 // sets the scripts' serialized and public fields by reflection. No scene files and no art: a part
-// is a plain grey object with a MeshRenderer and a collider, placed apart from the others.
+// is a plain wood-coloured object with a MeshRenderer and a collider, placed apart from the others.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -13,7 +13,7 @@ public static class Scenes
     /// Set when a scene has been built; the start then runs one more frame so its scripts start.
     /// </summary>
     public static bool loaded;
-    private static readonly Material grey = new Material { color = new Color(0.58f, 0.58f, 0.58f, 1f) };
+    private static readonly Material wood = new Material { color = new Color(0.6f, 0.4f, 0.2f, 1f) };
 
     public static void Register()
     {
@@ -41,8 +41,8 @@ public static class Scenes
         Add("05_YuanJiaoGui", () => Furniture<CallAnim_YuanJiaoZhuo>("yuanJIaoZhuo_Modle", "yuanJIaoZhuo_Modle_Show", "07YuanJiaoGui_Show", 7, 0, 5,
             "ChaiState AutoChai ZhuangState AutoZhuang Chai_1 Chai_2 Chai_3 Zhuang_1 Zhuang_2 Zhuang_3", "ChaiState AutoChai"));
         Add("06_DingXiangGui", () => Furniture<CallAnim_DingXiangGui>("dingXiangGui_Modle", "dingXiangGui_Modle_Show", "DXJJ_DingXiangGui002_Show", 35, 0, 4,
-            "ChaiState AutoChai ZhuangState AutoZhuang Chai_1 Chai_2 Zhuang_1 Zhuang_2", "ChaiState AutoChai"));
-        Add("07_JiaZiChuang", () => Furniture<CallAnim_JiaZiChuang>("jiaZiChuang_Modle", "jiaZiChuang_Modle_Show", "DXJJ_JiaZiChuang001_Show", 21, 0, 21,
+            "ChaiState AutoChai ZhuangState AutoZhuang Chai_1 Chai_2 Zhuang_1 Zhuang_2", "ChaiState AutoChai", 5));
+        Add("07_JiaZiChuang", () => Furniture<CallAnim_JiaZiChuang>("jiaZiChuang_Modle", "jiaZiChuang_Modle_Show", "DXJJ_JiaZiChuang001_Show", 22, 0, 21,
             "ChaiState AutoChai ZhuangState AutoZhuang Chai_1 Chai_2 Chai_3 Zhuang_1 Zhuang_2 Zhuang_3", "ChaiState AutoChai"));
         Add("S01_BaoJianSun", BaoJianSun);
         Add("DragPosition", () =>
@@ -85,16 +85,17 @@ public static class Scenes
     /// <summary>
     /// A furniture scene: its UI, the hint, the working model and the parts view (inactive), both
     /// with the same parts, and the scene's script. Children before firstPart are not parts; the
-    /// first clickObjs parts of the working model fill ClickObj.
+    /// first clickObjs parts of the working model fill ClickObj. Every part has a label but the
+    /// unlabelled one, as some parts of the scenes whose scripts check for a label have none.
     /// </summary>
-    private static T Furniture<T>(string modelField, string showField, string showName, int children, int firstPart, int clickObjs, string modelClips, string showClips) where T : MonoBehaviour, new()
+    private static T Furniture<T>(string modelField, string showField, string showName, int children, int firstPart, int clickObjs, string modelClips, string showClips, int unlabelled = -1) where T : MonoBehaviour, new()
     {
         Canvas<JiaJuUIContr>();
         T script = Make("GameManager").AddComponent<T>();
         Set(script, "clickBtnTsInfor", Make("clickBtnTsInfor", null, false));
-        GameObject model = Model(modelField, children, firstPart, modelClips);
+        GameObject model = Model(modelField, children, firstPart, modelClips, unlabelled);
         Set(script, modelField, model);
-        GameObject show = Model(showName, children, firstPart, showClips);
+        GameObject show = Model(showName, children, firstPart, showClips, unlabelled);
         show.SetActive(false);
         Set(script, showField, show);
         if (clickObjs > 0)
@@ -104,7 +105,7 @@ public static class Scenes
         return script;
     }
 
-    private static GameObject Model(string name, int children, int firstPart, string clips)
+    private static GameObject Model(string name, int children, int firstPart, string clips, int unlabelled)
     {
         GameObject model = Make(name);
         Animation animation = model.AddComponent<Animation>();
@@ -121,7 +122,10 @@ public static class Scenes
             }
             GameObject part = Part<MeshCollider>("Part" + i.ToString("00"), model, 2 * i);
             part.AddComponent<HighlightableObject>();
-            Make(part.name + "_Label", part, false, 2 * i);
+            if (i != unlabelled)
+            {
+                Make(part.name + "_Label", part, false, 2 * i);
+            }
         }
         return model;
     }
@@ -185,7 +189,7 @@ public static class Scenes
     private static GameObject Part<TCollider>(string name, GameObject parent, float x) where TCollider : Collider, new()
     {
         GameObject part = Make(name, parent, true, x);
-        part.AddComponent<MeshRenderer>().sharedMaterial = grey;
+        part.AddComponent<MeshRenderer>().sharedMaterial = wood;
         part.AddComponent<TCollider>();
         return part;
     }

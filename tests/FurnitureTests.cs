@@ -11,7 +11,8 @@ public class FurnitureTests
     /// <summary>
     /// Per scene: the working model and parts-view roots, the click groups in take-apart order, the
     /// step clips both ways, the part the parts view shows first, and two clicks in the parts view
-    /// with the clip each should start ("" for none).
+    /// with the clip each should start ("" for none); the second part still takes clicks in the
+    /// automatic modes.
     /// </summary>
     record Furniture(string Model, string Show, string Groups, string ChaiClips, string ZhuangClips, int FirstShown, int ClickA, string ClipA, int ClickB, string ClipB);
 
@@ -24,7 +25,7 @@ public class FurnitureTests
         ["03_QiaoTouAn"] = new Furniture("qiaoTouAn_Modle", "DXJJ_QiaoTouAn001_Show", "0-7 8-11", "Chai_1 Chai_2", "Zhuang_1 Zhuang_2", 7, 0, "Chai_1", 8, "Chai_2"),
         ["05_YuanJiaoGui"] = new Furniture("yuanJIaoZhuo_Modle", "07YuanJiaoGui_Show", "0-0 1-2 3-4", "Chai_1 Chai_2 Chai_3", "Zhuang_1 Zhuang_2 Zhuang_3", 6, 2, "AutoChai", 5, ""),
         ["06_DingXiangGui"] = new Furniture("dingXiangGui_Modle", "DXJJ_DingXiangGui002_Show", "0-1 2-3", "Chai_1 Chai_2", "Zhuang_1 Zhuang_2", 34, 5, "AutoChai", 10, ""),
-        ["07_JiaZiChuang"] = new Furniture("jiaZiChuang_Modle", "DXJJ_JiaZiChuang001_Show", "0-3 4-19 20-20", "Chai_1 Chai_2 Chai_3", "Zhuang_1 Zhuang_2 Zhuang_3", 3, 6, "AutoChai", 12, ""),
+        ["07_JiaZiChuang"] = new Furniture("jiaZiChuang_Modle", "DXJJ_JiaZiChuang001_Show", "0-3 4-19 20-20", "Chai_1 Chai_2 Chai_3", "Zhuang_1 Zhuang_2 Zhuang_3", 3, 6, "AutoChai", 21, ""),
     };
 
     public static IEnumerable<object[]> FurnitureScenes => table.Keys.Select(scene => new object[] { scene });
@@ -116,10 +117,32 @@ public class FurnitureTests
         {
             Play.Do("click " + Part(click));
             AloneOpaque(f.Show, Part(click));
-            Assert.Equal(new[] { Part(click) + "_Label" }, Play.Below(f.Show).Where(o => o.name.EndsWith("_Label") && o.activeSelf).Select(o => o.name));
+            // Its own label shows, where it has one (06's part 5 has none).
+            Assert.Equal(Play.Below(f.Show).Where(o => o.name == Part(click) + "_Label").Select(o => o.name),
+                Play.Below(f.Show).Where(o => o.name.EndsWith("_Label") && o.activeSelf).Select(o => o.name));
             Assert.Equal(clip, Play.Clip(f.Show));
             Play.Do("wait 4.5");
         }
+
+        // Another mode leaves the parts view: a click on the working model is not the parts view's,
+        // and the parts view opens afresh, its clip playing again on the first click.
+        GameObject part = Play.Under(f.Model, Part(f.ClickB));
+        Color colour = Play.Colour(part);
+        Play.Do("button AutoChaiBtn", "click " + part.name);
+        Assert.Equal(colour, Play.Colour(part));
+        Play.Do("wait 4.5", "button ManualPartsShowBtn", "click " + Part(f.ClickA));
+        Assert.Equal(f.ClipA, Play.Clip(f.Show));
+    }
+
+    [Fact]
+    public void QiaoTouAnPartsViewIgnoresClicksWhileItsClipPlays()
+    {
+        Play.Scene("03_QiaoTouAn");
+        // Chai_1, then Chai_2, plays after the first click; the second click comes while it plays.
+        Play.Do("button ManualPartsShowBtn", "click Part00", "click Part01");
+        AloneOpaque("DXJJ_QiaoTouAn001_Show", "Part00");
+        Play.Do("wait 4.5", "click Part08", "click Part09");
+        AloneOpaque("DXJJ_QiaoTouAn001_Show", "Part08");
     }
 
     static void AloneOpaque(string show, string opaque)

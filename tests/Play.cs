@@ -57,7 +57,8 @@ static class Play
     public static string Text(string name) => Obj(name).GetComponent<Text>().text;
     public static bool Clickable(GameObject part) => part.GetComponent<Collider>().enabled;
     public static bool Flashing(GameObject part) => part.GetComponent<HighlightableObject>().flashing;
-    public static float Alpha(GameObject part) => part.GetComponent<Renderer>().sharedMaterial.color.a;
+    public static Color Colour(GameObject part) => part.GetComponent<Renderer>().sharedMaterial.color;
+    public static float Alpha(GameObject part) => Colour(part).a;
 
     public static bool Playing(string root, string clip)
     {

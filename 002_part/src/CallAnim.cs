@@ -60,9 +60,9 @@ public class CallAnim : MonoBehaviour
         {
             PartsShow();
         }
-        // This runs every frame and resets partsShowState from the parts-view clips. Clicks in the
+        // While the parts view is shown, this resets partsShowState from its clips. Clicks in the
         // parts view are ignored while one of those clips plays and resume when it stops.
-        if (!manualChai || !manualZhuang)
+        if (quanYiPartsShow.activeSelf)
         {
             IsPartShow();
         }

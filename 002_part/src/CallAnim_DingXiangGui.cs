@@ -293,6 +293,7 @@ public class CallAnim_DingXiangGui : MonoBehaviour
                     dingXiangGui_Modle_Show.transform.GetChild(i).gameObject.transform.GetChild(0).gameObject.SetActive(false);
                 }
             }
+            isPartShow = true;
 
         }
         else
@@ -318,8 +319,8 @@ public class CallAnim_DingXiangGui : MonoBehaviour
                     IsPartsShow(hitInfo.collider.gameObject);
 
 
-                    // isPartShow is never set back to true, so "AutoChai" on the exploded model
-                    // plays only on the first click for the life of this component.
+                    // isPartShow is set back to true each time the parts view opens, so "AutoChai"
+                    // on the exploded model plays on the first click of each visit.
                     if (isPartShow)
                     {
 
@@ -529,7 +530,7 @@ public class CallAnim_DingXiangGui : MonoBehaviour
             obj.GetComponent<MeshRenderer>().materials[i].color = new Color(0.58f, 0.58f, 0.58f, 1);
         }
 
-        for (int i = 1; i < dingXiangGui_Modle_Show.transform.childCount; i++)
+        for (int i = 0; i < dingXiangGui_Modle_Show.transform.childCount; i++)
         {
             if (dingXiangGui_Modle_Show.transform.GetChild(i).childCount != 0)
             {
@@ -537,9 +538,8 @@ public class CallAnim_DingXiangGui : MonoBehaviour
             }
         }
 
-        // Only parts whose root is the exploded model get a label. Child 0 of the clicked part
-        // must exist, or GetChild throws.
-        if (obj.transform.root.name== "DXJJ_DingXiangGui002_Show")
+        // Only parts whose root is the exploded model get a label, and only if they have one.
+        if (obj.transform.root.name== "DXJJ_DingXiangGui002_Show" && obj.transform.childCount != 0)
         {
             obj.transform.GetChild(0).gameObject.SetActive(true);
         }

@@ -71,7 +71,7 @@ public class CallAnim_GuanMaoYi : MonoBehaviour {
         }
 
         //确保是否在手动模式
-        if (!manualChai || !manualZhuang) {
+        if (guanMaoYi_Modle_Show.activeSelf) {
             IsPartShow();
         }
 
@@ -408,8 +408,7 @@ public class CallAnim_GuanMaoYi : MonoBehaviour {
             guanMaoYi_Modle_Show.GetComponent<Animation>().IsPlaying("Chai_4") ||
             guanMaoYi_Modle_Show.GetComponent<Animation>().IsPlaying("AutoChai")) {
             // While any listed show clip plays, clicks are ignored; the state turns back on once
-            // they stop. This also turns partsShowState on outside show mode whenever none of
-            // these clips plays.
+            // they stop.
             partsShowState = false;
         } else {
             partsShowState = true;

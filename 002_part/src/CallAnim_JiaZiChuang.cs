@@ -93,6 +93,7 @@ public class CallAnim_JiaZiChuang : MonoBehaviour {
         }
         manualChai = false;
         manualZhuang = false;
+        partsShowState = false;
         for (int i = 0; i < ClickObj.Length; i++)
         {
             ClickObj[i].GetComponent<MeshCollider>().enabled = false;
@@ -309,6 +310,7 @@ public class CallAnim_JiaZiChuang : MonoBehaviour {
                 if (jiaZiChuang_Modle_Show.transform.GetChild(i).gameObject.transform.childCount != 0)
                     jiaZiChuang_Modle_Show.transform.GetChild(i).gameObject.transform.GetChild(0).gameObject.SetActive(false);
             }
+            isShowAnim = true;
 
         }
         else
@@ -334,7 +336,7 @@ public class CallAnim_JiaZiChuang : MonoBehaviour {
                     if(isShowAnim)
                     {
                         // The take-apart clip on the show model plays only on the first chosen
-                        // part; isShowAnim is never set back, so later visits skip it.
+                        // part of each visit; opening the parts view sets isShowAnim back.
                         jiaZiChuang_Modle_Show.GetComponent<Animation>().Play("AutoChai");
                         isShowAnim = false;
                     }

@@ -54,7 +54,7 @@ public class CallAnim_QiaoTouAn : MonoBehaviour
         {
             PartShow();
         }
-        if (!manualChai || !manualZhuang)
+        if (qiaoTouAn_Modle_Show.activeSelf)
         {
             IsPartShow();
         }
@@ -75,7 +75,7 @@ public class CallAnim_QiaoTouAn : MonoBehaviour
         manualChai = false;
         manualZhuang = false;
         partsShowState = false;
-        for(int i = 1; i < qiaoTouAn_Modle.transform.childCount; i++)
+        for(int i = 0; i < qiaoTouAn_Modle.transform.childCount; i++)
         {
             qiaoTouAn_Modle.transform.GetChild(i).GetComponent<HighlightableObject>().FlashingOff();
         }
@@ -300,11 +300,12 @@ public class CallAnim_QiaoTouAn : MonoBehaviour
 
     private void IsPartShow()
     {
-        for(int i = 0; i < 2; i++)
+        for(int i = 1; i <= 2; i++)
         {
             if (qiaoTouAn_Modle_Show.GetComponent<Animation>().IsPlaying("Chai_" + i))
             {
                 partsShowState = false;
+                break;
             }
             else
             {

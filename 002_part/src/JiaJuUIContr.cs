@@ -209,9 +209,7 @@ public class JiaJuUIContr : MonoBehaviour {
                 textHelp.text = "八仙桌结构虚拟仿真实验Version1.0.......";
                 break;
             case "05_YuanJiaoGui":
-                // The 05_YuanJiaoGui version text names a table while its intro text names a
-                // cabinet.
-                textHelp.text = "圆角桌结构虚拟仿真实验Version1.0.......";
+                textHelp.text = "圆角柜结构虚拟仿真实验Version1.0.......";
                 break;
             case "06_DingXiangGui":
                 textHelp.text = "顶箱柜结构虚拟仿真实验Version1.0.......";
