@@ -75,7 +75,7 @@ public class CallAnim : MonoBehaviour
     /// </summary>
     public void AutoChaiBtn()
     {
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             // ChaiState plays before AutoChai so the take-apart starts from the assembled pose.
             CallAnimInter("ChaiState");
@@ -90,7 +90,7 @@ public class CallAnim : MonoBehaviour
     }
     public void AutoZhuangBtn()
     {
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             // ZhuangState plays first so AutoZhuang starts from the taken-apart pose.
             CallAnimInter("ZhuangState");
@@ -104,7 +104,7 @@ public class CallAnim : MonoBehaviour
     }
     public void ManualChaiBtn()
     {
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             CallAnimInter("ChaiState");
             ManualChaiCall();
@@ -118,7 +118,7 @@ public class CallAnim : MonoBehaviour
     }
     public void ManualZhuangBtn()
     {
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             CallAnimInter("ZhuangState");
             ManualZhuangCall();
@@ -131,7 +131,7 @@ public class CallAnim : MonoBehaviour
     }
     public void ManualPartsShowBtn()
     {
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             ManualPartsShow();
         }
@@ -303,7 +303,7 @@ public class CallAnim : MonoBehaviour
     }
     public void ManualPartsShow()
     {
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             // The parts view is a separate copy of the chair. It opens in the ChaiState pose with
             // all stage flags pending.
@@ -493,7 +493,7 @@ public class CallAnim : MonoBehaviour
     /// This returns true only when no clip on quanYi's Animation is playing. The callers use true
     /// to let a button act and false to show the hint.
     /// </summary>
-    bool IsAnimPlaying()
+    bool IsAnimStopped()
     {
         int index = 0;
         // The name list is rebuilt on every call, so clips added at run time are included.

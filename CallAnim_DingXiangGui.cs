@@ -97,9 +97,9 @@ public class CallAnim_DingXiangGui : MonoBehaviour
     //点击自动拆动画按钮
     public void AutoChaiBtn()
     {
-       // IsAnimPlaying returns true only when no clip is playing, so this branch runs when the
+       // IsAnimStopped returns true only when no clip is playing, so this branch runs when the
        // model is idle; otherwise the hint is shown for three seconds.
-       if (IsAnimPlaying())
+       if (IsAnimStopped())
        {
             // Playing "ChaiState" first stops every clip and snaps the model to its start pose;
             // the second call then replaces it with "AutoChai" in the same frame.
@@ -118,7 +118,7 @@ public class CallAnim_DingXiangGui : MonoBehaviour
     //点击自动装动画按钮
     public void AutoZhuangBtn()
     {
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             CallAnimInter("ZhuangState");
             CallAnimInter("AutoZhuang");
@@ -134,7 +134,7 @@ public class CallAnim_DingXiangGui : MonoBehaviour
     //点击手动拆动画按钮
     public void ManualChaiBtn()
     {
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             CallAnimInter("ChaiState");
 
@@ -202,7 +202,7 @@ public class CallAnim_DingXiangGui : MonoBehaviour
     //点击手动装动画按钮
     public void ManualZhuangBtn()
     {
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             CallAnimInter("ZhuangState");
 
@@ -260,7 +260,7 @@ public class CallAnim_DingXiangGui : MonoBehaviour
     //零件展开
     public void ManualPartsShowBtn()
     {
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             partsShowState = true;
             manualZhuang = false;
@@ -444,7 +444,7 @@ public class CallAnim_DingXiangGui : MonoBehaviour
     }
 
     //判断动画是否完成
-    bool IsAnimPlaying()
+    bool IsAnimStopped()
     {
 
         // Relies on animName, filled in Start, being in the same order and of the same length as

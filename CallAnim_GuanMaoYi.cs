@@ -38,7 +38,7 @@ public class CallAnim_GuanMaoYi : MonoBehaviour {
 
         /*获取所有动画状态名称*/
         int num = 0;
-        // Clip names are collected once so IsAnimPlaying can test each one; the array length
+        // Clip names are collected once so IsAnimStopped can test each one; the array length
         // follows the clip count, so adding clips at runtime would leave them untested.
         animName = new string[guanMaoYi_Modle.GetComponent<Animation>().GetClipCount()];
         foreach (AnimationState animState in guanMaoYi_Modle.GetComponent<Animation>()) {
@@ -113,9 +113,9 @@ public class CallAnim_GuanMaoYi : MonoBehaviour {
     /// 自动拆按钮
     /// </summary>
     public void AutoChaiBtn() {
-        // IsAnimPlaying returns true when nothing is playing; a button only acts on an idle model,
+        // IsAnimStopped returns true when nothing is playing; a button only acts on an idle model,
         // otherwise the hint is shown for 3 seconds.
-        if (IsAnimPlaying()) {
+        if (IsAnimStopped()) {
             // The state pose is played first and the auto clip straight after; Play stops the
             // clips on the same layer, so the pose clip only sets the start state before AutoChai
             // takes over.
@@ -132,7 +132,7 @@ public class CallAnim_GuanMaoYi : MonoBehaviour {
     /// 自动装按钮
     /// </summary>
     public void AutoZhuangBtn() {
-        if (IsAnimPlaying()) {
+        if (IsAnimStopped()) {
             CallAnimInter("ZhuangState");
             CallAnimInter("AutoZhuang");
         } else {
@@ -145,7 +145,7 @@ public class CallAnim_GuanMaoYi : MonoBehaviour {
     /// 手动拆按钮
     /// </summary>
     public void ManualChaiBtn() {
-        if (IsAnimPlaying()) {
+        if (IsAnimStopped()) {
             CallAnimInter("ChaiState");
 
             //手动拆判断
@@ -211,7 +211,7 @@ public class CallAnim_GuanMaoYi : MonoBehaviour {
     /// 手动装按钮
     /// </summary>
     public void ManualZhuangBtn() {
-        if (IsAnimPlaying()) {
+        if (IsAnimStopped()) {
             CallAnimInter("ZhuangState");
 
             //手动装判断
@@ -270,7 +270,7 @@ public class CallAnim_GuanMaoYi : MonoBehaviour {
     /// 部件展示按钮
     /// </summary>
     public void ManualPartsShowBtn() {
-        if (IsAnimPlaying()) {
+        if (IsAnimStopped()) {
 
             partsShowState = true;
             manualZhuang = false;
@@ -565,11 +565,10 @@ public class CallAnim_GuanMaoYi : MonoBehaviour {
     /// 监测动画是否播放，从而提示客户
     /// </summary>
     /// <returns></returns>
-    private bool IsAnimPlaying() {
+    private bool IsAnimStopped() {
         for (int i = 0; i < guanMaoYi_Modle.GetComponent<Animation>().GetClipCount(); i++) {
             if (guanMaoYi_Modle.GetComponent<Animation>().IsPlaying(animName[i])) {
-                // The return value is inverted: false while any clip plays, true when the model is
-                // idle.
+                // False while any clip plays, true when the model is idle.
                 return false;
             }
         }

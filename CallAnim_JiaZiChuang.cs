@@ -23,7 +23,7 @@ public class CallAnim_JiaZiChuang : MonoBehaviour {
     private string[] nameArray;
     void Start () {
         int i = 0;
-        // animName holds every clip name on the model so IsAnimPlaying can test each one; its
+        // animName holds every clip name on the model so IsAnimStopped can test each one; its
         // length must match GetClipCount or the fill below overruns.
         animName = new string[jiaZiChuang_Modle.GetComponent<Animation>().GetClipCount()];
         foreach (AnimationState state in jiaZiChuang_Modle.GetComponent<Animation>())
@@ -109,9 +109,9 @@ public class CallAnim_JiaZiChuang : MonoBehaviour {
     //自动拆装按钮
     public void AutoChaiBtn()
     {
-        // IsAnimPlaying returns true when nothing is playing; otherwise the busy hint is shown
+        // IsAnimStopped returns true when nothing is playing; otherwise the busy hint is shown
         // instead.
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             // The state clip is played first to snap the pose, then immediately replaced by the
             // animated clip through a second full reset.
@@ -129,7 +129,7 @@ public class CallAnim_JiaZiChuang : MonoBehaviour {
     //自动装按钮
     public  void AutoZhuangBtn()
     {
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             CallAnimInter("ZhuangState");
             CallAnimInter("AutoZhuang");
@@ -145,7 +145,7 @@ public class CallAnim_JiaZiChuang : MonoBehaviour {
     #region 手动拆装
     public void ManualChaiBtn()
     {
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             CallAnimInter("ChaiState");
             manualChai = true;
@@ -206,7 +206,7 @@ public class CallAnim_JiaZiChuang : MonoBehaviour {
     #region 手动装
     public void ManualZhuangBtn()
     {
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             CallAnimInter("ZhuangState");
             jiaZiChuang_Modle.SetActive(true);
@@ -270,7 +270,7 @@ public class CallAnim_JiaZiChuang : MonoBehaviour {
     #region 零部件展示
     public void ManualPartsShowBtn()
     {
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             partsShowState = true;
             manualZhuang = false;
@@ -434,7 +434,7 @@ public class CallAnim_JiaZiChuang : MonoBehaviour {
         ClickObj[i].GetComponent<MeshCollider>().enabled = true;
     }
 
-    private  bool IsAnimPlaying()
+    private  bool IsAnimStopped()
     {
 
         for (int i = 0; i < jiaZiChuang_Modle.GetComponent<Animation>().GetClipCount(); i++)

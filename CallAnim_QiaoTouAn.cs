@@ -24,7 +24,7 @@ public class CallAnim_QiaoTouAn : MonoBehaviour
 
     /// <summary>
     /// Caches the clip names in the order the Animation component enumerates its states.
-    /// IsAnimPlaying indexes this array up to GetClipCount, so the two counts must match.
+    /// IsAnimStopped indexes this array up to GetClipCount, so the two counts must match.
     /// </summary>
     private void Start()
     {
@@ -86,7 +86,7 @@ public class CallAnim_QiaoTouAn : MonoBehaviour
     //自动拆按钮
     public void AutoChaiBtn()
     {
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             // The state clip is started first and the auto clip second. Both go through
             // CallAnimInter, so the flags and highlights are reset each time.
@@ -101,7 +101,7 @@ public class CallAnim_QiaoTouAn : MonoBehaviour
     }
     public void AutoZhuangBtn()
     {
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             CallAnimInter("ZhuangState");
             CallAnimInter("AutoZhuang");
@@ -116,7 +116,7 @@ public class CallAnim_QiaoTouAn : MonoBehaviour
     //手动拆按钮
     public void ManualChaiBtn()
     {
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             CallAnimInter("ChaiState");
             manualChai = true;
@@ -172,7 +172,7 @@ public class CallAnim_QiaoTouAn : MonoBehaviour
     //手动装按钮
     public void ManualZhuangBtn()
     {
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             CallAnimInter("ZhuangState");
             manualChai = false;
@@ -223,7 +223,7 @@ public class CallAnim_QiaoTouAn : MonoBehaviour
     //零件展示按钮
     public void ManualPartsShowBtn()
     {
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             partsShowState = true;
             manualZhuang = false;
@@ -422,7 +422,7 @@ public class CallAnim_QiaoTouAn : MonoBehaviour
     }
 
     //检查动画是否在播放
-    private bool IsAnimPlaying()
+    private bool IsAnimStopped()
     {
         for (int i = 0; i < qiaoTouAn_Modle.GetComponent<Animation>().GetClipCount(); i++)
         {

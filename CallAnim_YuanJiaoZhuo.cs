@@ -24,7 +24,7 @@ public class CallAnim_YuanJiaoZhuo : MonoBehaviour {
         //得到当前所有动画片段个数
         int index = 0;
         // Assumes the main model's Animation holds clips; animName is filled in the enumeration
-        // order and is read by IsAnimPlaying with the same index range.
+        // order and is read by IsAnimStopped with the same index range.
         animName = new string[yuanJIaoZhuo_Modle.GetComponent<Animation>().GetClipCount()];
         foreach (AnimationState state in yuanJIaoZhuo_Modle.GetComponent<Animation>())
         {
@@ -85,7 +85,7 @@ public class CallAnim_YuanJiaoZhuo : MonoBehaviour {
     public void AutoChaiBtn()
     {
         //判断是否播放动画
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             // ChaiState is played first and then at once replaced by AutoChai, since CallAnimInter
             // stops everything before each Play.
@@ -104,7 +104,7 @@ public class CallAnim_YuanJiaoZhuo : MonoBehaviour {
     public void AutoZhuangBtn()
     {
         //判断是否播放动画
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             // Same pattern as AutoChaiBtn: ZhuangState is started, then immediately replaced by
             // AutoZhuang.
@@ -123,7 +123,7 @@ public class CallAnim_YuanJiaoZhuo : MonoBehaviour {
     public void ManualChaiBtn()
     {
         //判断是否播放动画
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             CallAnimInter("ChaiState");
             manualChai = true;
@@ -181,7 +181,7 @@ public class CallAnim_YuanJiaoZhuo : MonoBehaviour {
     public void ManualZhuangBtn()
     {
         //判断是否播放动画
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             CallAnimInter("ZhuangState");
             manualChai = false;
@@ -238,7 +238,7 @@ public class CallAnim_YuanJiaoZhuo : MonoBehaviour {
     public void ManualPartsShowBtn()
     {
         //判断是否播放动画
-        if (IsAnimPlaying())
+        if (IsAnimStopped())
         {
             partsShowState = true;
             manualZhuang = false;
@@ -397,10 +397,10 @@ public class CallAnim_YuanJiaoZhuo : MonoBehaviour {
     }
 
     /// <summary>
-    /// Despite the name, returns true only when no clip of the main model is playing; every button
-    /// treats true as "free to start" and otherwise shows the hint.
+    /// Returns true only when no clip of the main model is playing; every button treats true as
+    /// "free to start" and otherwise shows the hint.
     /// </summary>
-    private bool IsAnimPlaying()//判断是否/在播放动画
+    private bool IsAnimStopped()//判断是否/在播放动画
     {
         for (int i = 0; i < yuanJIaoZhuo_Modle.GetComponent<Animation>().GetClipCount(); i++)
         {
