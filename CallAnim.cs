@@ -64,7 +64,7 @@ public class CallAnim : MonoBehaviour
         // parts view are ignored while one of those clips plays and resume when it stops.
         if (quanYiPartsShow.activeSelf)
         {
-            IsPartShow();
+            UpdatePartsShowState();
         }
         ChaiAnimLate_ShowBiaoZhu();
 
@@ -346,7 +346,7 @@ public class CallAnim : MonoBehaviour
             Debug.Log(hit.collider.gameObject.name);
             if (CycleCickName(hit.collider.gameObject, 1, 9))
             {
-                IsPartsShow(hit.collider.gameObject);
+                ShowChosenPart(hit.collider.gameObject);
                 if (isYiBianAnim)
                 {
                     quanYiPartsShow.GetComponent<Animation>().Play("YiBian1");
@@ -369,7 +369,7 @@ public class CallAnim : MonoBehaviour
                     quanYiPartsShow.GetComponent<Animation>().Play("KaoBeiLianBanGun2");
                     isKaoBeiLianBanGun = false;
                 }
-                IsPartsShow(hit.collider.gameObject);
+                ShowChosenPart(hit.collider.gameObject);
             }
             // This is a separate if, not an else-if. A hit already matched above can still be
             // tested here, though the group ranges don't overlap.
@@ -394,7 +394,7 @@ public class CallAnim : MonoBehaviour
                     quanYiPartsShow.GetComponent<Animation>().Play("MianXinBan3");
                     isMianXinBan = false;
                 }
-                IsPartsShow(hit.collider.gameObject);
+                ShowChosenPart(hit.collider.gameObject);
             }
             // Picking any of parts 19..39 takes the model apart fully. The clip chosen depends on
             // how many earlier stages are still pending, down to Other4 when only this stage
@@ -428,11 +428,11 @@ public class CallAnim : MonoBehaviour
                     quanYiPartsShow.GetComponent<Animation>().Play("Other4");
                     isOther = false;
                 }
-                IsPartsShow(hit.collider.gameObject);
+                ShowChosenPart(hit.collider.gameObject);
             }
         }
     }
-    void IsPartShow()
+    void UpdatePartsShowState()
     {
         if (quanYiPartsShow.GetComponent<Animation>().IsPlaying("YiBian1")
             || quanYiPartsShow.GetComponent<Animation>().IsPlaying("Show2")
@@ -456,7 +456,7 @@ public class CallAnim : MonoBehaviour
     /// One part is highlighted at a time. Every part is faded to alpha 0.15 and its label (child 0)
     /// hidden. Then the picked part is made opaque.
     /// </summary>
-    void IsPartsShow(GameObject obj)
+    void ShowChosenPart(GameObject obj)
     {
         for (i = 1; i < 40; i++)
         {

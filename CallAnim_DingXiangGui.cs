@@ -316,7 +316,7 @@ public class CallAnim_DingXiangGui : MonoBehaviour
                 // Any child of the exploded model counts as a hit, from index 0 to childCount-1.
                 if (ShowCycleCickName(hitInfo.collider.gameObject, 0, dingXiangGui_Modle_Show.transform.childCount-1))
                 {
-                    IsPartsShow(hitInfo.collider.gameObject);
+                    ShowChosenPart(hitInfo.collider.gameObject);
 
 
                     // isPartShow is set back to true each time the parts view opens, so "AutoChai"
@@ -513,7 +513,7 @@ public class CallAnim_DingXiangGui : MonoBehaviour
     }
 
     //展开状态显示描述
-    void IsPartsShow(GameObject obj)
+    void ShowChosenPart(GameObject obj)
     {
         
         for (int i = 0; i < dingXiangGui_Modle_Show.transform.childCount; i++)

@@ -72,7 +72,7 @@ public class CallAnim_GuanMaoYi : MonoBehaviour {
 
         //确保是否在手动模式
         if (guanMaoYi_Modle_Show.activeSelf) {
-            IsPartShow();
+            UpdatePartsShowState();
         }
 
         //正放后动画碰撞产生的失效处理
@@ -320,7 +320,7 @@ public class CallAnim_GuanMaoYi : MonoBehaviour {
                 if (CycleCickName(mouseRay.collider.gameObject, 1, 8)) {//1-8
                     // The clicked part is brightened on every click, even when no new clip plays
                     // because its group has already been moved.
-                    IsPartsShow(mouseRay.collider.gameObject);
+                    ShowChosenPart(mouseRay.collider.gameObject);
 
                     if (isPartsShow1) {
                         guanMaoYi_Modle_Show.GetComponent<Animation>().Play("Show_1");
@@ -328,7 +328,7 @@ public class CallAnim_GuanMaoYi : MonoBehaviour {
                     }
 
                 } else if (CycleCickName(mouseRay.collider.gameObject, 9, 24)) {//9-24
-                    IsPartsShow(mouseRay.collider.gameObject);
+                    ShowChosenPart(mouseRay.collider.gameObject);
 
                     // The clip depends on which earlier groups have moved: with group 1 still in
                     // place Show_2_0 moves groups 1 and 2 together, otherwise Chai_2 moves group 2
@@ -343,7 +343,7 @@ public class CallAnim_GuanMaoYi : MonoBehaviour {
                     }
 
                 } else if (CycleCickName(mouseRay.collider.gameObject, 25, 28)) { //25-28
-                    IsPartsShow(mouseRay.collider.gameObject);
+                    ShowChosenPart(mouseRay.collider.gameObject);
 
                     if (isPartsShow1 && isPartsShow2 && isPartsShow3) {
                         guanMaoYi_Modle_Show.GetComponent<Animation>().Play("Show_3_0");
@@ -360,7 +360,7 @@ public class CallAnim_GuanMaoYi : MonoBehaviour {
                         isPartsShow3 = false;
                     }
                 } else if (CycleCickName(mouseRay.collider.gameObject, 29, 35)) {//29-35
-                    IsPartsShow(mouseRay.collider.gameObject);
+                    ShowChosenPart(mouseRay.collider.gameObject);
 
                     // The first-click branch on 29-35 plays AutoChai on the show model, which
                     // moves every group at once and clears all four flags.
@@ -395,7 +395,7 @@ public class CallAnim_GuanMaoYi : MonoBehaviour {
     /// <summary>
     /// 确保是在手动模式下的标识
     /// </summary>
-    private void IsPartShow() {
+    private void UpdatePartsShowState() {
         // Show_2_1 is listed here, though PartShow never plays it.
         if (guanMaoYi_Modle_Show.GetComponent<Animation>().IsPlaying("Show_1") ||
             guanMaoYi_Modle_Show.GetComponent<Animation>().IsPlaying("Show_2_0") ||
@@ -535,7 +535,7 @@ public class CallAnim_GuanMaoYi : MonoBehaviour {
     /// 部件展示动画
     /// </summary>
     /// <param name="obj"></param>
-    private void IsPartsShow(GameObject obj) {
+    private void ShowChosenPart(GameObject obj) {
         //同步初始化所有部件材质颜色
         for (int i = 1; i < guanMaoYi_Modle_Show.transform.childCount; i++) {
             for (int j = 0; j < guanMaoYi_Modle_Show.transform.GetChild(i).GetComponent<MeshRenderer>().materials.Length; j++) {

@@ -332,7 +332,7 @@ public class CallAnim_JiaZiChuang : MonoBehaviour {
                 // name their parts alike.
                 if (ShowCycleCickName(hit.collider.gameObject, 0, nameArray.Length - 1))
                 {
-                    IsPartsShow(hit.collider.gameObject);
+                    ShowChosenPart(hit.collider.gameObject);
                     if(isShowAnim)
                     {
                         // The take-apart clip on the show model plays only on the first chosen
@@ -512,7 +512,7 @@ public class CallAnim_JiaZiChuang : MonoBehaviour {
         }
     }
 
-    private  void IsPartsShow(GameObject obj)
+    private  void ShowChosenPart(GameObject obj)
     {
         for (int i = 0; i < jiaZiChuang_Modle_Show.transform.childCount; i++)
         {

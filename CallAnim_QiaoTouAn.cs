@@ -56,7 +56,7 @@ public class CallAnim_QiaoTouAn : MonoBehaviour
         }
         if (qiaoTouAn_Modle_Show.activeSelf)
         {
-            IsPartShow();
+            UpdatePartsShowState();
         }
         // Checked every frame, so the labels appear as soon as AutoChai passes 98% and stay until
         // CloseChaiAnimLate_ShowBiaoZhu hides them.
@@ -278,7 +278,7 @@ public class CallAnim_QiaoTouAn : MonoBehaviour
             {
                 if (CycleCickName(hit.collider.gameObject, 0, 7))
                 {
-                    IsPartsShow(hit.collider.gameObject);
+                    ShowChosenPart(hit.collider.gameObject);
                     if (isPartShow1 && isPartShow2)
                     {
                         qiaoTouAn_Modle_Show.GetComponent<Animation>().Play("Chai_1");
@@ -287,7 +287,7 @@ public class CallAnim_QiaoTouAn : MonoBehaviour
                 }
                 else if (CycleCickName(hit.collider.gameObject, 8, qiaoTouAn_Modle_Show.transform.childCount - 1))
                 {
-                    IsPartsShow(hit.collider.gameObject);
+                    ShowChosenPart(hit.collider.gameObject);
                     if (!isPartShow1 && isPartShow2)
                     {
                         qiaoTouAn_Modle_Show.GetComponent<Animation>().Play("Chai_2");
@@ -298,7 +298,7 @@ public class CallAnim_QiaoTouAn : MonoBehaviour
         }
     }
 
-    private void IsPartShow()
+    private void UpdatePartsShowState()
     {
         for(int i = 1; i <= 2; i++)
         {
@@ -397,7 +397,7 @@ public class CallAnim_QiaoTouAn : MonoBehaviour
     /// Dims every child, part 0 of the first group too, then makes the clicked part fully opaque.
     /// Only a part under the display root shows its label.
     /// </summary>
-    private void IsPartsShow(GameObject obj)
+    private void ShowChosenPart(GameObject obj)
     {
         for(int i = 0; i < qiaoTouAn_Modle_Show.transform.childCount; i++)
         {

@@ -297,7 +297,7 @@ public class CallAnim_YuanJiaoZhuo : MonoBehaviour {
                         yuanJIaoZhuo_Modle_Show.GetComponent<Animation>().Play("AutoChai");
                         isPlayAnimShow = false;
                     }
-                    IsPartsShow(hit.collider.gameObject);
+                    ShowChosenPart(hit.collider.gameObject);
                 }
             }
         }
@@ -446,7 +446,7 @@ public class CallAnim_YuanJiaoZhuo : MonoBehaviour {
     /// All parts are faded to alpha 0.15, the clicked part is set to alpha 1, and only its own
     /// label is shown.
     /// </summary>
-    private void IsPartsShow(GameObject obj)
+    private void ShowChosenPart(GameObject obj)
     {
         for (int i = 0; i < yuanJIaoZhuo_Modle_Show.transform.childCount; i++)//全部材质变为半透明
         {
