@@ -183,22 +183,22 @@ public class CallAnim_GuanMaoYi : MonoBehaviour {
     /// </summary>
     private void ManualChaiCall() {
         Ray mouseWordRay = Camera.main.ScreenPointToRay(Input.mousePosition);
-        RaycastHit mouseRay;
+        RaycastHit mouseHit;
         // The raycast runs every frame while this mode is on, but a step only happens on the frame
         // the left button goes down.
-        if (Physics.Raycast(mouseWordRay, out mouseRay)) {
+        if (Physics.Raycast(mouseWordRay, out mouseHit)) {
             if (Input.GetMouseButtonDown(0)) {
-                if (CycleCickName(mouseRay.collider.gameObject, 1, 8)) {//1-8
+                if (CycleCickName(mouseHit.collider.gameObject, 1, 8)) {//1-8
                     // Arguments: clip, the clicked group whose colliders go off, the next group to
                     // light, whether this is the last step, and which delay coroutine to use.
                     // Clicking 1-8 lights 9-24 after 4 s.
                     ManualChaiAndZhuangAnimPlay("Chai_1", 1, 8, 9, 24, false, 0);
-                } else if (CycleCickName(mouseRay.collider.gameObject, 9, 24)) {// 9 - 24
+                } else if (CycleCickName(mouseHit.collider.gameObject, 9, 24)) {// 9 - 24
                     ManualChaiAndZhuangAnimPlay("Chai_2", 9, 24, 25, 28, false, 1);
 
-                } else if (CycleCickName(mouseRay.collider.gameObject, 25, 28)) {// 25 - 28
+                } else if (CycleCickName(mouseHit.collider.gameObject, 25, 28)) {// 25 - 28
                     ManualChaiAndZhuangAnimPlay("Chai_3", 25, 28, 29, 35, false, 2);
-                } else if (CycleCickName(mouseRay.collider.gameObject, 29, 35)) {// 29 - 35
+                } else if (CycleCickName(mouseHit.collider.gameObject, 29, 35)) {// 29 - 35
                     // Last step: the next group equals the clicked group and isEnd is true, so
                     // nothing is lit again and manual mode ends.
                     ManualChaiAndZhuangAnimPlay("Chai_4", 29, 35, 29, 35, true, 3);
@@ -247,19 +247,19 @@ public class CallAnim_GuanMaoYi : MonoBehaviour {
     /// </summary>
     private void ManualZhuangCall() {
         Ray mouseWordRay = Camera.main.ScreenPointToRay(Input.mousePosition);
-        RaycastHit mouseRay;
+        RaycastHit mouseHit;
 
-        if (Physics.Raycast(mouseWordRay, out mouseRay)) {
+        if (Physics.Raycast(mouseWordRay, out mouseHit)) {
             if (Input.GetMouseButtonDown(0)) {
-                if (CycleCickName(mouseRay.collider.gameObject, 29, 35)) {//29-35
+                if (CycleCickName(mouseHit.collider.gameObject, 29, 35)) {//29-35
                     // Assembly walks the groups in reverse, 29-35 back to 1-8, reusing the index
                     // of the disassembly step for the same group and so the same delay.
                     ManualChaiAndZhuangAnimPlay("Zhuang_1", 29, 35, 25, 28, false, 3);
-                } else if (CycleCickName(mouseRay.collider.gameObject, 25, 28)) {
+                } else if (CycleCickName(mouseHit.collider.gameObject, 25, 28)) {
                     ManualChaiAndZhuangAnimPlay("Zhuang_2", 25, 28, 9, 24, false, 2);
-                } else if (CycleCickName(mouseRay.collider.gameObject, 9, 24)) {//9-24
+                } else if (CycleCickName(mouseHit.collider.gameObject, 9, 24)) {//9-24
                     ManualChaiAndZhuangAnimPlay("Zhuang_3", 9, 24, 1, 8, false, 1);
-                } else if (CycleCickName(mouseRay.collider.gameObject, 1, 8)) {//1-8
+                } else if (CycleCickName(mouseHit.collider.gameObject, 1, 8)) {//1-8
                     ManualChaiAndZhuangAnimPlay("Zhuang_4", 1, 8, 1, 8, true, 0);
                 }
             }
@@ -314,21 +314,21 @@ public class CallAnim_GuanMaoYi : MonoBehaviour {
     /// </summary>
     private void PartShow() {
         Ray mouseWordRay = Camera.main.ScreenPointToRay(Input.mousePosition);
-        RaycastHit mouseRay;
-        if (Physics.Raycast(mouseWordRay, out mouseRay)) {
+        RaycastHit mouseHit;
+        if (Physics.Raycast(mouseWordRay, out mouseHit)) {
             if (Input.GetMouseButtonDown(0)) {
-                if (CycleCickName(mouseRay.collider.gameObject, 1, 8)) {//1-8
+                if (CycleCickName(mouseHit.collider.gameObject, 1, 8)) {//1-8
                     // The clicked part is brightened on every click, even when no new clip plays
                     // because its group has already been moved.
-                    ShowChosenPart(mouseRay.collider.gameObject);
+                    ShowChosenPart(mouseHit.collider.gameObject);
 
                     if (isPartsShow1) {
                         guanMaoYi_Modle_Show.GetComponent<Animation>().Play("Show_1");
                         isPartsShow1 = false;
                     }
 
-                } else if (CycleCickName(mouseRay.collider.gameObject, 9, 24)) {//9-24
-                    ShowChosenPart(mouseRay.collider.gameObject);
+                } else if (CycleCickName(mouseHit.collider.gameObject, 9, 24)) {//9-24
+                    ShowChosenPart(mouseHit.collider.gameObject);
 
                     // The clip depends on which earlier groups have moved: with group 1 still in
                     // place Show_2_0 moves groups 1 and 2 together, otherwise Chai_2 moves group 2
@@ -342,8 +342,8 @@ public class CallAnim_GuanMaoYi : MonoBehaviour {
                         isPartsShow2 = false;
                     }
 
-                } else if (CycleCickName(mouseRay.collider.gameObject, 25, 28)) { //25-28
-                    ShowChosenPart(mouseRay.collider.gameObject);
+                } else if (CycleCickName(mouseHit.collider.gameObject, 25, 28)) { //25-28
+                    ShowChosenPart(mouseHit.collider.gameObject);
 
                     if (isPartsShow1 && isPartsShow2 && isPartsShow3) {
                         guanMaoYi_Modle_Show.GetComponent<Animation>().Play("Show_3_0");
@@ -359,8 +359,8 @@ public class CallAnim_GuanMaoYi : MonoBehaviour {
                         guanMaoYi_Modle_Show.GetComponent<Animation>().Play("Chai_3");
                         isPartsShow3 = false;
                     }
-                } else if (CycleCickName(mouseRay.collider.gameObject, 29, 35)) {//29-35
-                    ShowChosenPart(mouseRay.collider.gameObject);
+                } else if (CycleCickName(mouseHit.collider.gameObject, 29, 35)) {//29-35
+                    ShowChosenPart(mouseHit.collider.gameObject);
 
                     // The first-click branch on 29-35 plays AutoChai on the show model, which
                     // moves every group at once and clears all four flags.
